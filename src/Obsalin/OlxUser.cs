@@ -10,3 +10,12 @@ namespace Obsalin
         public OlxUserData data { get; set; }
     }
 }
+
+namespace Obsalin
+{
+    public class OlxUserData
+    {
+        public string id { get; set; }
+        public string name { get; set; }
+    }
+}
