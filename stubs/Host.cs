@@ -68,7 +68,7 @@ namespace Obsalin
     {
         public static CT Current = new CT();
         public string Options = "Options", Filters = "Filters", Login = "Login", Username = "Username", Password = "Password",
-            IsSaveOnlyHasPhone = "Only leads with a phone", Interval = "Interval", GetDetail = "Get detail", NextPage = "Next page",
+            IsSaveOnlyHasPhone = "Only leads with a phone", Interval = "Interval", GetList = "Get list", GetDetail = "Get detail", NextPage = "Next page",
             Seconds = "seconds", FilterBlockedUrls = "Blocked URLs", ResetDefault = "Reset default", PhoneInitial = "Phone initial";
     }
 

@@ -118,7 +118,7 @@ namespace Obsalin
             Session.Cfg.IntervalDetailMax = Convert.ToInt32(IntervalDetailMax.Text);
             Session.Cfg.FilterUrls = this.FilterUrls.Text;
 
-            Session.LastUpdate = DateTime.Now;
+            Session.LastUpdate = DateTime.UtcNow;
             }
             catch (Exception ex)
             {
@@ -157,7 +157,7 @@ namespace Obsalin
             IsSaveOnlyHasPhone.Text = ct.IsSaveOnlyHasPhone;
 
             LblInterval.Text = ct.Interval;
-            LblIntervalList.Text = ct.GetDetail;
+            LblIntervalList.Text = ct.GetList;
             LblIntervalNextPage.Text = ct.NextPage;
             LblIntervalDetail.Text = ct.GetDetail;
 
