@@ -44,7 +44,7 @@ namespace Obsalin
             Controls.Add(Tab1);
             Tab1.BringToFront();
             ClientSize = new Size(520, 480);
-            Load += FrmInstagramSetting_Load;
+            Load += FrmSupercasasComSetting_Load;
             btnOK.Click += btnOK_Click;
             BtnReset.Click += BtnReset_Click;
             IsSaveOnlyHasPhone.CheckedChanged += IsSaveOnlyHasPhone_CheckedChanged;

@@ -72,7 +72,7 @@ namespace Obsalin
         }
         
         
-        private void FrmInstagramSetting_Load(object sender, EventArgs e)
+        private void FrmSupercasasComSetting_Load(object sender, EventArgs e)
         {
 
             SetCfg(Session.Cfg);
