@@ -14,27 +14,22 @@ internal class Module1
     public static string SERT(string e, int n)
     {
         // When the caller is in another assembly, the method returns null instead of text.
-        bool flag = Assembly.GetExecutingAssembly().FullName != Assembly.GetCallingAssembly().FullName;
-        string result;
-        if (flag)
+        if (Assembly.GetExecutingAssembly().FullName != Assembly.GetCallingAssembly().FullName)
         {
-            result = null;
+            return null;
         }
         else
         {
             StringBuilder stringBuilder = new StringBuilder();
-            string text = e;
             int i = 0;
-            while (i < text.Length)
+            while (i < e.Length)
             {
-                char c = text[i];
                 // The XOR is done on ints and then cast back to char, so only the low 16 bits of n
                 // affect the result.
-                stringBuilder.Append((char)(c ^ n));
+                stringBuilder.Append((char)(e[i] ^ n));
                 i++;
             }
-            result = stringBuilder.ToString();
+            return stringBuilder.ToString();
         }
-        return result;
     }
 }
